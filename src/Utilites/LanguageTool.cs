@@ -49,6 +49,9 @@ namespace Uninstall.Utilites
         {
             // 默认资源
             string resource = "en";
+            // Taken before the code is chosen, so a culture without its own Language file falls
+            // back to English.
+            string defaultvalue = resource;
             // 设置语言
             CultureInfo cu = Thread.CurrentThread.CurrentUICulture;
             // The code is taken from the UI culture, and a non-empty lan overrides it. Checks run
@@ -110,7 +113,6 @@ namespace Uninstall.Utilites
             {
                 resource = lan;
             }
-            string defaultvalue = resource;
             // Language keeps the short code, while tracking gets a full culture name. Both "pt"
             // and "br" track as pt-PT. Any code without its own case, "en" included, tracks as
             // en-US but still loads its own Language file.
