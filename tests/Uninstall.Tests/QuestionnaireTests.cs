@@ -14,25 +14,36 @@ namespace Uninstall.Tests
     public class QuestionnaireTests
     {
         /// <summary>
-        /// Clicks the reasons of a page as its radio buttons do and returns the raised changes.
+        /// Returns the picture changes that the action raises.
         /// </summary>
-        private static List<(string img, ButtonType type, string url)> Click(QuestionItemViewModelBase page, params string[] reasons)
+        private static List<(string img, ButtonType type, string url)> Raised(Action action)
         {
             var raised = new List<(string, ButtonType, string)>();
             Action<string, ButtonType, string> handler = (img, type, url) => raised.Add((img, type, url));
             EventManager.Instance.EventChangeImageSource += handler;
             try
             {
-                foreach (var reason in reasons)
-                {
-                    page.CommandClick.Execute(reason);
-                }
+                action();
             }
             finally
             {
                 EventManager.Instance.EventChangeImageSource -= handler;
             }
             return raised;
+        }
+
+        /// <summary>
+        /// Clicks the reasons of a page as its radio buttons do and returns the raised changes.
+        /// </summary>
+        private static List<(string img, ButtonType type, string url)> Click(QuestionItemViewModelBase page, params string[] reasons)
+        {
+            return Raised(() =>
+            {
+                foreach (var reason in reasons)
+                {
+                    page.CommandClick.Execute(reason);
+                }
+            });
         }
 
         [Fact]
@@ -85,18 +96,8 @@ namespace Uninstall.Tests
         {
             var page = new QuestionItem4ViewModel();
             Click(page, "Index_D");
-            var raised = new List<string>();
-            Action<string, ButtonType, string> handler = (img, type, url) => raised.Add(url);
-            EventManager.Instance.EventChangeImageSource += handler;
-            try
-            {
-                page.OnQuestionChecked(3);
-            }
-            finally
-            {
-                EventManager.Instance.EventChangeImageSource -= handler;
-            }
-            Assert.Equal(new[] { "Uninstalling_Update_URL" }, raised);
+            Assert.Equal(new[] { ("IMG_Question_Update", ButtonType.Update, "Uninstalling_Update_URL") },
+                Raised(() => page.OnQuestionChecked(3)));
         }
 
         [Fact]
