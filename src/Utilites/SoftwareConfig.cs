@@ -70,17 +70,17 @@ namespace Uninstall.Utilites
         /// <summary>
         /// URL 攻略参考地址
         /// </summary>
-        public const string URLGuide = "http:\\www.calrivio.example";
+        public const string URLGuide = "http://www.calrivio.example";
 
         /// <summary>
         /// URL 关于我们
         /// </summary>
-        public const string URLAbout = "http:\\www.calrivio.example";
+        public const string URLAbout = "http://www.calrivio.example";
 
         /// <summary>
         /// URL 更新版本缤
         /// </summary>
-        public const string URLUpdateInfo = "http:\\www.calrivio.example";
+        public const string URLUpdateInfo = "http://www.calrivio.example";
 
         /// <summary>
         /// Only name=value arguments with exactly one '=' are read; for example, "av=1.2" sets

@@ -74,6 +74,11 @@ namespace Uninstall.Utilites
         private string configPath;
 
         /// <summary>
+        /// 安装信息所在的注册表视图
+        /// </summary>
+        private RegistryView registryView;
+
+        /// <summary>
         /// 所有需要删除的lnk集合
         /// </summary>
         private List<string> Lnks;
@@ -123,13 +128,16 @@ namespace Uninstall.Utilites
             // 一.获取安装目录
             try
             {
-                // Tries the registry view matching the OS first, then the other view. Keys are
-                // opened writable. Any failure, including no entry in either view, returns before
-                // anything is deleted or reported.
-                var reg = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32).OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\", true).OpenSubKey(SoftwareName, true);
+                // Tries the registry view matching the OS first, then the other view, and keeps the
+                // view that holds the entry for DeleteRegistry. Keys are opened writable. Any
+                // failure, including no entry in either view, returns before anything is deleted
+                // or reported.
+                registryView = Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32;
+                var reg = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView).OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\", true).OpenSubKey(SoftwareName, true);
                 if (reg == null)
                 {
-                    reg= RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, !Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32).OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\", true).OpenSubKey(SoftwareName, true);
+                    registryView = !Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32;
+                    reg= RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView).OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\", true).OpenSubKey(SoftwareName, true);
                 }
                 this.InstallPath = reg.GetValue("InstallLocation")?.ToString();
             }
@@ -137,7 +145,8 @@ namespace Uninstall.Utilites
             {
                 return;
             }
-            this.configPath = Path.Combine(this.InstallPath, "uninstall.ini");
+            // An entry without InstallLocation still loses its shortcuts and registry keys.
+            this.configPath = string.IsNullOrEmpty(this.InstallPath) ? null : Path.Combine(this.InstallPath, "uninstall.ini");
             ReadConfig();
             // Twenty steps of 50 ms report 1 to 20, taking about one second.
             while (step < (this.progress1))
@@ -208,8 +217,8 @@ namespace Uninstall.Utilites
                 {
                     DeleteRegistry($"SOFTWARE\\{Company}", SoftwareName);
                 }
-                // Removes SOFTWARE\{Company}\{SoftwareName} and the Windows uninstall entry, but
-                // only in the OS-matching view.
+                // Removes SOFTWARE\{Company}\{SoftwareName} and the Windows uninstall entry in the
+                // view where Uninstall found the entry.
                 DeleteRegistry(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", SoftwareName);
             }
 
@@ -219,7 +228,7 @@ namespace Uninstall.Utilites
         {
             try
             {
-                var reg = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32).OpenSubKey(name, true);
+                var reg = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView).OpenSubKey(name, true);
                 var keys = reg.GetSubKeyNames();
                 foreach (var k in keys)
                 {

@@ -115,6 +115,20 @@ namespace Uninstall.Tests
         }
 
         [Fact]
+        public void Uninstall_EntryWithoutInstallLocation_DeletesShortcutsAndRegistryKeys()
+        {
+            CreateKey(entryKey).Dispose();
+            CreateKey(companyKey).Dispose();
+            var shortcut = Shortcut(SoftwareConfig.SoftwareName + ".lnk");
+
+            UninstallTool.Instance.Uninstall();
+
+            Assert.False(File.Exists(shortcut));
+            Assert.False(KeyExists(entryKey));
+            Assert.False(KeyExists(companyKey));
+        }
+
+        [Fact]
         public void Uninstall_WithoutEntry_DeletesNothing()
         {
             CreateKey(companyKey).Dispose();
