@@ -66,7 +66,7 @@ namespace Uninstall.Utilites
         /// <summary>
         /// 前20%进度
         /// </summary>
-        private double progress1 = 20;
+        private double firstPartProgress = 20;
 
         /// <summary>
         /// uninstall.ini 路径
@@ -88,7 +88,7 @@ namespace Uninstall.Utilites
         /// values to the buffer size.
         /// </summary>
         [DllImport("kernel32", EntryPoint = "GetPrivateProfileString")]
-        private static extern int GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, System.Text.StringBuilder lpReturnedString, int nSize, string lpFileName);
+        private static extern int GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName);
 
         private void ReadConfig()
         {
@@ -114,7 +114,7 @@ namespace Uninstall.Utilites
             {
                 return string.Empty;
             }
-            var temp = new System.Text.StringBuilder(1024);
+            var temp = new StringBuilder(1024);
             GetPrivateProfileString("UNINSTALL", key, "", temp, 1024, configPath);
             return temp.ToString();
         }
@@ -149,7 +149,7 @@ namespace Uninstall.Utilites
             this.configPath = string.IsNullOrEmpty(this.InstallPath) ? null : Path.Combine(this.InstallPath, "uninstall.ini");
             ReadConfig();
             // Twenty steps of 50 ms report 1 to 20, taking about one second.
-            while (step < (this.progress1))
+            while (step < this.firstPartProgress)
             {
                 System.Threading.Thread.Sleep(50);
                 step++;
@@ -263,11 +263,11 @@ namespace Uninstall.Utilites
                 return;
             }
             var source = Directory.GetFiles(InstallPath, "*.*", SearchOption.AllDirectories);
-            var current = progress1;
+            var current = firstPartProgress;
             // The files share the range 20 to 99. For example, 20 files give (99 - 20) / 20 = 3.95
             // each, and 100 is sent afterwards. With no files the span is infinite, but the loop
             // never runs.
-            double span = (99 - progress1) / source.Length;
+            double span = (99 - firstPartProgress) / source.Length;
             foreach (var file in source)
             {
                 if (!DeleteFile(file))
@@ -308,9 +308,9 @@ namespace Uninstall.Utilites
             // folder it runs from, and the first failed kill returns false.
             if (file.EndsWith(".exe"))
             {
-                var pListOfDeletFileName = System.Diagnostics.Process.GetProcessesByName(Path.GetFileNameWithoutExtension(file));
+                var processes = System.Diagnostics.Process.GetProcessesByName(Path.GetFileNameWithoutExtension(file));
                 List<int> killed = new List<int>();
-                foreach (var item in pListOfDeletFileName)
+                foreach (var item in processes)
                 {
                     if (killed.FirstOrDefault(p => p == item.Id) == 0)
                     {
