@@ -54,7 +54,7 @@ namespace Uninstall.ViewModel.QuestionItem
 
             // Both parts are 1-based enum values. For example, page value 1 with reason value 2
             // gives "2-3".
-            data.Add("selectsubindex", $"{_selectedQuestionType.GetHashCode() + 1}-{LastCheckedType.GetHashCode() + 1}");
+            data.Add("selectsubindex", $"{(int)_selectedQuestionType + 1}-{(int)LastCheckedType + 1}");
             if (string.IsNullOrEmpty(softwareName))
             {
                 // Empty fields are sent as the literal text "null" and are never left out.
@@ -93,7 +93,7 @@ namespace Uninstall.ViewModel.QuestionItem
         public int GetOption()
         {
             // This is the same 1-based number as the second part of selectsubindex.
-            return LastCheckedType.GetHashCode() + 1;
+            return (int)LastCheckedType + 1;
         }
 
         #region 公共属性
