@@ -94,19 +94,19 @@ namespace Uninstall.Utilites
             {
                 if (item.Contains("="))
                 {
-                    var ss = item.Split('=');
-                    if (ss.Length == 2)
+                    var nameValue = item.Split('=');
+                    if (nameValue.Length == 2)
                     {
-                        switch (ss[0])
+                        switch (nameValue[0])
                         {
                             case "av":
-                                StartupArgs.AppVersion = ss[1];
+                                StartupArgs.AppVersion = nameValue[1];
                                 break;
                             case "gv":
-                                StartupArgs.GAVersion = ss[1];
+                                StartupArgs.GAVersion = nameValue[1];
                                 break;
                             case "gs":
-                                StartupArgs.GASource = ss[1];
+                                StartupArgs.GASource = nameValue[1];
                                 break;
                         }
                     }
