@@ -42,8 +42,7 @@ namespace Uninstall.Utilites
 
         public static string GetBuyURL()
         {
-            string baseUrl = _url_Buy_EN;
-            baseUrl = GetLangBaseURL() ?? baseUrl;
+            string baseUrl = GetLangBaseURL() ?? _url_Buy_EN;
             // The tracking query starts with '?', so base URLs must carry no query of their own.
             // Callers then append their own '&' pairs.
             baseUrl += GetURLTrackingParameters();
